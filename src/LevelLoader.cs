@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class LevelLoader : MonoBehaviour {
+	public bool readLevelFromPrefs;
+	public string levelName;
+
+	void Start() {
+		// Loads after five seconds unless WaitAds(true) cancels it first.
+		Invoke("LoadLevel", 5f);
+	}
+	
+	void LoadLevel() {
+		if(!readLevelFromPrefs) {
+			Application.LoadLevel(levelName);
+		} else {
+			// Falls back to "menu" when no level has been saved.
+			levelName = "menu";
+			if(PlayerPrefs.HasKey("playerLevel")) {
+				levelName = PlayerPrefs.GetString("playerLevel");
+			}
+			Application.LoadLevel(levelName);
+		}
+	}
+
+	public void WaitAds(bool wait) {
+		if(wait) {
+			CancelInvoke("LoadLevel");
+		} else {
+			LoadLevel();
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+using UnityEngine.UI;
+
+public class ScreenFader1 : MonoBehaviour {
+	
+	public float fadeSpeed = 1.5f;
+	public float showLogoDelay = 5;
+	private Color32 colorWhite1 = new Color32(0,0,0,255);
+	private Color32 colorBlack1 = new Color32(255,255,255,255);
+	private Color32 colorWhite = new Color32(255,255,255,0);
+	private Color32 colorBlack = new Color32(255,255,255,255);
+	
+	public string nextLevelName;
+	
+	private bool up = true;
+	private Image image;
+	
+	void Awake () {
+		image = GetComponent<Image>();
+		
+		image.color = colorWhite1;
+		Invoke("ShowLogo", showLogoDelay);
+	}
+	
+	void ShowLogo () {
+		up = false;
+	}
+	
+	void Update () {
+		if (up) image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+		else {
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+			if (image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty)) {
+				Application.LoadLevel(nextLevelName);
+			}
+		}
+	}
+}
