@@ -33,6 +33,7 @@ public class GameController : MonoBehaviour {
     public void PlayerWin(string moneyAward) {
         timer.StopTimer();
         PauseTime();
+        PlayerPrefs.SetInt(Application.loadedLevelName + "Complete", 1);
         navigator.SetActive(false);
         guiCtrl.ShowWinGui(moneyAward);
         if(AdsManager.Instance) {
@@ -143,9 +144,8 @@ public class GameController : MonoBehaviour {
     }
 
     public void ResetCar() {
-        // Lifts the car one unit on every axis and keeps only its heading, which puts a flipped
-        // car back upright.
-        curCarTransform.position += Vector3.one;
+        // Lifts the car one unit and keeps only its heading, which puts a flipped car back upright.
+        curCarTransform.position += Vector3.up;
 		float rot = curCarTransform.eulerAngles.y;
 		curCarTransform.rotation = Quaternion.identity;
 		curCarTransform.Rotate(0, rot, 0);

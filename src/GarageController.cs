@@ -140,8 +140,8 @@ public class GarageController : MonoBehaviour {
     }
 
     private void CheckCarSelect() {
-        // An unlocked car ends with the price, buy, select and lock controls all hidden.
-        guiController.DisabledAll();
+        // An unlocked car shows Select, or Selected once it is the chosen car.
+        guiController.CarSelected(curCarIndex == selCarIndex);
     }
 
     public void PlayerBuyCar() {

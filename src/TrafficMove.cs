@@ -34,6 +34,11 @@ public class TrafficMove : MonoBehaviour {
 	}
 
 	void Update () {
+		calcDist -= Time.deltaTime;
+		if (calcDist <= 0) {
+			calcDist = delay;
+			CalcDistance();
+		}
 	}
 	
 	private bool braked = false;

@@ -1,0 +1,11 @@
+public enum CarPartCategories {
+	FrontBumper,
+	RearBumper,
+	Skirts,
+	Spoiler,
+	Hood,
+	Exhaust,
+	Rims,
+	Suspension,
+	Vinyl
+}
