@@ -18,6 +18,7 @@ public static class Program {
 
 	/// <summary>Loads the logo scene, where the ad service and the patches live, then goes on to the given scene.</summary>
 	public static void Start (string scene) {
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
 		Engine.levels = Scenes.levels;
 		Engine.build = Scenes.Build;

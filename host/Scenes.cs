@@ -5,8 +5,10 @@ using UnityEngine.UI;
 
 public static class Scenes {
 	public static readonly string[] levels = { "logo", "intro", "loading", "menu", "levels", "garage", "city", "city2" };
-	static readonly Material paint = new Material("CarPaint"), rims = new Material("StockRims"), chrome = new Material("ChromeRims"),
-		marker = new Material("Marker"), lightOn = new Material("LightOn"), turnOn = new Material("TurnSignal"), lightOff = new Material("LightOff");
+	static readonly Material paint = new Material("CarPaint"), marker = new Material("Marker"), lightOn = new Material("LightOn"), turnOn = new Material("TurnSignal"), lightOff = new Material("LightOff");
+	// Rims, suspension and vinyl have four parts each, as the saves that Patches writes expect.
+	static readonly Material[] rims = { new Material("StockRims"), new Material("ChromeRims"), new Material("BlackRims"), new Material("GoldRims") };
+	static readonly string[] vinyls = { "NoVinyl", "Flames", "Stripes", "Stars" };
 	static readonly Color[] carColors = { new Color(0.8f, 0.1f, 0.1f), new Color(0.1f, 0.2f, 0.8f), new Color(0.9f, 0.8f, 0.1f) };
 
 	public static void Build (string level) {
@@ -81,11 +83,24 @@ public static class Scenes {
 		Transform canvas = Go("GarageCanvas").transform;
 		GameObject loading = Go("LoadingCanvas", null, false);
 		Label("LoadingText", loading.transform, "Loading...");
+		// The cars come before the controllers, so that each ColorSetting paints its car before the
+		// saved tuning goes on it.
+		TuningController tuning = null;
+		var colorBtns = new Transform[4];
+		for (int i = 0; i < colorBtns.Length; i++) {
+			int color = i;
+			colorBtns[i] = Button("Color" + i, canvas, () => tuning.OnBtnColor(color)).transform;
+			Add<Image>(colorBtns[i].gameObject);
+		}
+		GameObject turntable = Go("Turntable");
+		Add<Rotate>(turntable).rotateSpeed = 10;
+		GameObject[] cars = { Car(0, turntable.transform, true, colorBtns), Car(1, turntable.transform, true, colorBtns) };
 		GameObject main = Go("Garage", null, true, "MAIN");
 		GarageController garage = Add<GarageController>(main);
 		GarageGUIController gui = Add<GarageGUIController>(main);
 		Add<PlayerMoney>(main).preface = "Money: ";
-		TuningController tuning = Add<TuningController>(main);
+		tuning = Add<TuningController>(main);
+		garage.cars = cars;
 		garage.menuSceneName = "menu";
 		gui.garageCanvas = canvas.gameObject;
 		gui.loadingCanvas = loading;
@@ -109,19 +124,10 @@ public static class Scenes {
 		gui.dialogFreeCoins = Dialog("FreeCoinsDialog", canvas, "Watch a video for free coins?", "Watch", garage.OnBtnShowRewardedVideo, "NoThanks");
 		foreach (CarPartCategories category in new[] { CarPartCategories.FrontBumper, CarPartCategories.Rims, CarPartCategories.Suspension, CarPartCategories.Vinyl })
 			Button(category.ToString(), canvas, () => tuning.OnBtnCategory((int)category));
-		for (int i = 0; i < 2; i++) {
+		for (int i = 0; i < 4; i++) {
 			int part = i;
 			Button("Part" + i, canvas, () => tuning.OnBtnPart(part));
 		}
-		var colorBtns = new Transform[4];
-		for (int i = 0; i < colorBtns.Length; i++) {
-			int color = i;
-			colorBtns[i] = Button("Color" + i, canvas, () => tuning.OnBtnColor(color)).transform;
-			Add<Image>(colorBtns[i].gameObject);
-		}
-		GameObject turntable = Go("Turntable");
-		Add<Rotate>(turntable).rotateSpeed = 10;
-		garage.cars = new[] { Car(0, turntable.transform, true, colorBtns), Car(1, turntable.transform, true, colorBtns) };
 		GameObject camera = Go("Camera", null, true, "MainCamera");
 		Add<Camera>(camera);
 		MouseOrbitImproved orbit = Add<MouseOrbitImproved>(camera);
@@ -141,7 +147,7 @@ public static class Scenes {
 		MeshFilter body = Model(Go("Body", chassis), paint);
 		MeshFilter bumper = Model(Go("Bumper", chassis), paint);
 		Transform mount = Go("BumperMount", chassis, true, "Untagged", 0, 0.3f, 2).transform;
-		Transform[] wheels = { Model(Go("FrontWheels", chassis), rims).transform, Model(Go("RearWheels", chassis), rims).transform };
+		Transform[] wheels = { Model(Go("FrontWheels", chassis), rims[0]).transform, Model(Go("RearWheels", chassis), rims[0]).transform };
 		ColorSetting colors = Add<ColorSetting>(car);
 		colors.carMaterial = paint;
 		colors.carColors = carColors;
@@ -163,25 +169,26 @@ public static class Scenes {
 		sport.colorSetting = colors;
 		sport.useCarMaterial = true;
 		category = Category(tuning, CarPartCategories.Rims);
-		foreach (Material material in new[] { rims, chrome }) {
-			MaterialPart part = Add<MaterialPart>(Part(category, material.name, material == rims ? 0 : 1, 800));
-			part.material = material;
+		for (int i = 0; i < 4; i++) {
+			MaterialPart part = Add<MaterialPart>(Part(category, rims[i].name, i, 800));
+			part.material = rims[i];
 			part.materialModel = wheels[0];
 			part.colorSetting = colors;
 		}
 		category = Category(tuning, CarPartCategories.Suspension);
-		for (int i = 0; i < 2; i++) {
-			LengthSetting length = Add<LengthSetting>(Part(category, i == 0 ? "StockSuspension" : "LowSuspension", i, 1000));
+		for (int i = 0; i < 4; i++) {
+			LengthSetting length = Add<LengthSetting>(Part(category, "Suspension" + i, i, 1000));
 			length.wheelDeltaPosY = 0.1f * i;
 			length.wheels = wheels;
 			length.isGarage = garage;
 			length.carParts = new[] { body.transform, bumper.transform };
 		}
 		category = Category(tuning, CarPartCategories.Vinyl);
-		Add<TexturedPart>(Part(category, "NoVinyl", 0, 0)).texturingModel = body.transform;
-		TexturedPart flames = Add<TexturedPart>(Part(category, "Flames", 1, 700));
-		flames.texturingModel = body.transform;
-		flames.tuningTexture = new Texture { name = "FlamesTexture" };
+		for (int i = 0; i < 4; i++) {
+			TexturedPart vinyl = Add<TexturedPart>(Part(category, vinyls[i], i, 700));
+			vinyl.texturingModel = body.transform;
+			vinyl.tuningTexture = i == 0 ? null : new Texture { name = vinyls[i] + "Texture" };
+		}
 		if (garage) return car;
 
 		Add<Rigidbody>(car);
@@ -228,6 +235,8 @@ public static class Scenes {
 	}
 
 	static void City () {
+		// The cars come before the controllers, as in the garage.
+		GameObject[] cars = { Car(0, null, false, new Transform[0]), Car(1, null, false, new Transform[0]) };
 		GameObject main = Go("Main", null, true, "MAIN");
 		GameController game = Add<GameController>(main);
 		GUIController gui = Add<GUIController>(main);
@@ -240,7 +249,7 @@ public static class Scenes {
 		game.loadingScene = "loading";
 		game.menuScene = "menu";
 		game.startPoint = Go("Spawn").transform;
-		game.cars = new[] { Car(0, null, false, new Transform[0]), Car(1, null, false, new Transform[0]) };
+		game.cars = cars;
 
 		Transform canvas = Go("HUD").transform;
 		gui.canvas = canvas;

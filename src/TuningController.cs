@@ -35,12 +35,14 @@ public class TuningController : MonoBehaviour {
 		car = _car;
 		carIndex = car.GetComponent<CarLocked>().carIndex;
 		categories = car.GetComponentsInChildren<CarPartCategory>();
+		// The colour goes first: painting puts the car material back on the body, and the parts then go on
+		// in that colour.
+		car.GetComponent<ColorSetting>().SetColor(PlayerPrefs.GetInt("CarColor" + carIndex, 0));
 		string installedParts = PlayerPrefs.GetString("InstalledParts" + carIndex, installedPartsDefaultValue);
 		foreach (CarPartCategory category in categories) {
 			category.installedPartIndex = installedParts[category.carPartCategoryIndex] - '0';
 			ShowPart(category, category.parts[category.installedPartIndex]);
 		}
-		car.GetComponent<ColorSetting>().SetColor(PlayerPrefs.GetInt("CarColor" + carIndex, 0));
 		curCategory = null;
 		curPart = null;
 	}
@@ -86,6 +88,9 @@ public class TuningController : MonoBehaviour {
 	public void OnBtnColor (int num) {
 		car.GetComponent<ColorSetting>().SetColor(num);
 		PlayerPrefs.SetInt("CarColor" + carIndex, num);
+		foreach (CarPartCategory category in categories) {
+			ShownPart(category).SendMessage("OnBtnPart", true);
+		}
 	}
 
 	public void SaveConfigByExit () {

@@ -8,7 +8,7 @@ public class GarageTests : GameTest {
 		Assert.Contains("texts: Money \"Money: 0\", Selected \"Selected\"", Do("show"));
 		string locked = Do("click Next", "show");
 		Assert.Contains("Price \"price : 5000\"", locked);
-		Assert.Contains("buttons: Buy,", locked);
+		Assert.Contains(" Buy,", Line(locked, "buttons:"));
 		Assert.Contains("active", Do("show LockIcon"));
 		Assert.Contains("Selected \"Selected\"", Do("click Next", "show"));
 		Assert.Contains("Price \"price : 5000\"", Do("click Prev", "show"));
@@ -19,10 +19,10 @@ public class GarageTests : GameTest {
 		SetMoney(6000);
 		Start("garage", "click Next", "click Buy");
 		Assert.Contains("BuyDialogText \"Buy this car?\"", Do("show"));
-		Assert.Contains("buttons: Select,", Do("click BuyYes", "show"));
+		Assert.Contains(" Select,", Line(Do("click BuyYes", "show"), "buttons:"));
 		Assert.Equal(1000, PlayerPrefs.GetInt("money"));
 		Start("garage", "click Next");
-		Assert.Contains("buttons: Select,", Do("show"));
+		Assert.Contains(" Select,", Line(Do("show"), "buttons:"));
 	}
 
 	[Fact]
@@ -95,8 +95,10 @@ public class GarageTests : GameTest {
 
 	[Fact]
 	public void PaintIsSavedAndShownInTheGame () {
-		Start("garage", "click Color1");
-		Assert.Contains("_Color=RGBA(0.1, 0.2, 0.8, 1)", Do("show Body"));
+		Start("garage", "click Vinyl", "click Part1", "click Color1");
+		string body = Do("show Body");
+		Assert.Contains("_Color=RGBA(0.1, 0.2, 0.8, 1)", body);
+		Assert.Contains("_MainTex=FlamesTexture", body);
 		Assert.Equal(1, PlayerPrefs.GetInt("CarColor0"));
 		Start("city");
 		Assert.Contains("_Color=RGBA(0.1, 0.2, 0.8, 1)", Do("show Body"));

@@ -27,6 +27,8 @@ public class StartTests : GameTest {
 		Assert.Equal("110000000", PlayerPrefs.GetString("LockedParts00"));
 		Assert.Equal("111100333", PlayerPrefs.GetString("InstalledParts0"));
 		Assert.Equal(0, PlayerPrefs.GetInt("SelectedCarIndex"));
+		Start("garage");
+		Assert.Contains("_MainTex=StarsTexture", Do("show Body"));
 		PlayerPrefs.SetString("LockedParts00", "100000000");
 		Start("logo");
 		Assert.Equal("100000000", PlayerPrefs.GetString("LockedParts00"));

@@ -56,7 +56,8 @@ namespace UnityEngine {
 			float mag = from + Mathf.Clamp(to - from, -maxMagnitudeDelta, maxMagnitudeDelta);
 			return dir * mag;
 		}
-		public override string ToString () => $"({x:0.##}, {y:0.##}, {z:0.##})";
+		static float R (float f) => (float)Math.Round(f, 2) + 0f;
+		public override string ToString () => $"({R(x)}, {R(y)}, {R(z)})";
 	}
 
 	public struct Quaternion {

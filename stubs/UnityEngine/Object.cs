@@ -28,6 +28,7 @@ namespace UnityEngine {
 				for (Type t = c.GetType(); t != typeof(Object); t = t.BaseType)
 					foreach (var f in t.GetFields(Engine.Members | System.Reflection.BindingFlags.DeclaredOnly))
 						if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object n)) f.SetValue(c, n);
+			copy.name += "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			if (copy.activeInHierarchy) Engine.Activated(copy, true);
