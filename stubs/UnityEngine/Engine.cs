@@ -161,8 +161,8 @@ namespace UnityEngine {
 		public static float timeSinceLevelLoad => (float)(Engine.time - Engine.levelStart);
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { None, Escape }
+	public enum TouchPhase { Began, Moved }
 	public struct Touch {
 		public TouchPhase phase;
 		public Vector2 position, deltaPosition;

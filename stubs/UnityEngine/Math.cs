@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
 		public static float Distance (Vector2 a, Vector2 b) => (a - b).magnitude;
 		public static Vector2 operator - (Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public override string ToString () => $"({x:0.##}, {y:0.##})";
 	}
 

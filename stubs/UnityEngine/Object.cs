@@ -19,7 +19,6 @@ namespace UnityEngine {
 		public static bool operator != (Object a, Object b) => !(a == b);
 		public override bool Equals (object o) => ReferenceEquals(this, o);
 		public override int GetHashCode () => base.GetHashCode();
-		public override string ToString () => name;
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 			var map = new Dictionary<Object, Object>();
