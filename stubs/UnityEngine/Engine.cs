@@ -59,8 +59,9 @@ namespace UnityEngine {
 		}
 
 		static void Starts () {
-			for (var todo = Live().Where(b => !b.started && b.enabled && b.awoken).ToList(); todo.Count > 0;
-				todo = Live().Where(b => !b.started && b.enabled && b.awoken).ToList())
+			// A Start may wake other behaviours; they start in the same pass.
+			List<MonoBehaviour> todo;
+			while ((todo = Live().Where(b => !b.started && b.enabled && b.awoken).ToList()).Count > 0)
 				foreach (MonoBehaviour b in todo) if (!b.started && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
 		}
 
