@@ -38,9 +38,11 @@ public class GUIController : MonoBehaviour {
 	private Text timerTxt;
 	private Text speedTxt;
 	private GameObject controlGUICurrent;
+	private Color moneyColor;
 	
 	private void Awake() {
 		moneyTxt = money.GetComponent<Text>();
+		moneyColor = moneyTxt.color;
 		timerTxt = timer.GetComponent<Text>();
 		speedTxt = speed.GetComponent<Text>();
 	}
@@ -79,11 +81,11 @@ public class GUIController : MonoBehaviour {
 		StartCoroutine("ChangeColor", clr);
 	}
 	/// <summary>
-	/// Restores the colour captured at the start after one second of scaled time, so the flash
+	/// Restores the text's own colour, taken in Awake, after one second of scaled time, so the flash
 	/// lasts longer while the game is paused.
 	/// </summary>
 	private IEnumerator ChangeColor(Color clr) {
-		Color tmpColor = moneyTxt.color;
+		Color tmpColor = moneyColor;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1.0f);
 		moneyTxt.color = tmpColor;

@@ -20,6 +20,11 @@ public class GarageGUIController : MonoBehaviour {
     public GameObject loadingCanvas;
     public Text moneyTxt;
     private string prefacePrice = "price : ";
+    private Color moneyColor;
+
+    private void Awake() {
+        moneyColor = moneyTxt.color;
+    }
 
     /// <summary>
     /// Locked shows the price, buy button and lock icon. Unlocked shows only the select button. The
@@ -60,10 +65,11 @@ public class GarageGUIController : MonoBehaviour {
         StartCoroutine("ChangeColor", clr);
     }
     /// <summary>
-    /// Flashes the money text, then restores the previous colour after one second of scaled time.
+    /// Flashes the money text, then restores its own colour, taken in Awake, after one second of
+    /// scaled time.
     /// </summary>
     private IEnumerator ChangeColor(Color clr) {
-        Color tmpColor = moneyTxt.color;
+        Color tmpColor = moneyColor;
         moneyTxt.color = clr;
         yield return new WaitForSeconds(1.0f);
         moneyTxt.color = tmpColor;

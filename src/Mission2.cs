@@ -68,6 +68,7 @@ public class Mission2 : MonoBehaviour
         GameObject car = gameCtrl.GetPlayerCar();
         car.GetComponent<Rigidbody>().velocity = Vector3.zero;
         car.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+        car.transform.position = startPoint.transform.position;
         car.transform.rotation = startPoint.transform.rotation;
     }
 

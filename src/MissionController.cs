@@ -86,9 +86,11 @@ public class MissionsController : MonoBehaviour
 
     IEnumerator DisableMissionObjects()
     {
+        // The finished mission, taken now: another may start within the wait.
+        int level = curLevel;
         yield return new WaitForSeconds(1.2f);
-        guiCtrl.missionGui[curLevel - 1].SetActive(false);
-        mission[curLevel - 1].missionObject.SetActive(false);
+        guiCtrl.missionGui[level - 1].SetActive(false);
+        mission[level - 1].missionObject.SetActive(false);
     }
 
     void TimeIsOut()

@@ -67,6 +67,8 @@ public class MouseOrbitImproved : MonoBehaviour {
 						Touch t1 = Input.GetTouch(0);
 						Touch t2 = Input.GetTouch(1);
 						curDist = Vector2.Distance(t1.position, t2.position);
+						// Compared with the fingers' distance one frame before, so each pinch starts afresh.
+						lastDist = Vector2.Distance(t1.position - t1.deltaPosition, t2.position - t2.deltaPosition);
 						// Fingers moving apart increase the distance, and fingers moving together
 						// decrease it.
 						if(curDist > lastDist) {
@@ -74,6 +76,7 @@ public class MouseOrbitImproved : MonoBehaviour {
 						} else {
 							distance -= Vector2.Distance(t1.deltaPosition, t2.deltaPosition) * pinchSpeed / 10;
 						}
+						distance = Mathf.Clamp(distance, minDistance, maxDistance);
 						lastDist = curDist;
 						ManualRotate();
 					}

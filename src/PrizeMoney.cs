@@ -29,7 +29,7 @@ public class PrizeMoney : MonoBehaviour {
             PlayerPrefs.SetString("moneyPack", this.MoneyPackInit());
         }
 
-        for (int i = 0; i < moneyPack.Length; i++)
+        for (int i = 0; i < moneyPack.Length && i < pack.Length; i++)
         {
             if (moneyPack[i] == '1')
                 pack[i].gameObject.SetActive(true);

@@ -96,6 +96,9 @@ public class CityTests : GameTest {
 		Assert.Contains("Pack1: inactive", Do("show Pack1"));
 		Assert.Contains("Pack2: active", Do("show Pack2"));
 		Assert.Equal(100, PlayerPrefs.GetInt("money"));
+		PlayerPrefs.SetString("moneyPack", "0111");
+		Assert.DoesNotContain("Error", Start("city"));
+		Assert.Contains("Pack2: active", Do("show Pack2"));
 	}
 
 	[Fact]

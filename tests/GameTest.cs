@@ -12,11 +12,8 @@ public abstract class GameTest {
 		PlayerPrefs.DeleteAll();
 	}
 
-	/// <summary>Starts the game at the logo and goes on to the scene, then runs the commands.</summary>
-	protected static void Start (string scene, params string[] commands) {
-		Do(() => Program.Start(scene));
-		Do(commands);
-	}
+	/// <summary>Starts the game at the logo and goes on to the scene, runs the commands and gives back what all printed.</summary>
+	protected static string Start (string scene, params string[] commands) => Do(() => Program.Start(scene)) + Do(commands);
 
 	/// <summary>Runs the commands and gives back what they printed.</summary>
 	protected static string Do (params string[] commands) => Do(() => Array.ForEach(commands, Program.Execute));

@@ -145,8 +145,8 @@ public class GarageTests : GameTest {
 		Start("garage", "wait 1");
 		Assert.Contains("rotation (20, 17.5, 0)", Do("show Camera"));
 		Assert.Contains("rotation (20, 52.85, 0)", Do("drag 10 0", "show Camera"));
-		Assert.Contains("position (-4.87, 2.22, -3.69)", Do("pinch 50", "show Camera"));
-		Assert.Contains("position (-1.12, 0.51, -0.85)", Do("pinch -50", "show Camera"));
+		Assert.Contains("position (-1.12, 0.51, -0.85)", Do("pinch 50", "show Camera"));
+		Assert.Contains("position (-0.37, 0.17, -0.28)", Do("pinch -50", "pinch -50", "show Camera"));
 		Assert.DoesNotContain("rotation (0, 0, 0)", Do("show Turntable"));
 	}
 }

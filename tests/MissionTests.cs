@@ -31,7 +31,8 @@ public class MissionTests : GameTest {
 
 	[Fact]
 	public void Mission2TimerStartsOnLeavingTheStartAndTimeOutLoses () {
-		Mission(2);
+		Start("city", "click SelectOk", "drive 1 0", "wait 1", "drive 0 0", "enter Mission2Point", "click BriefOk");
+		Assert.Contains("Car0: active, position (0, 0, 0)", Do("show Car0"));
 		Assert.Contains("Timer \"30.00\"", Do("wait 1", "show"));
 		Assert.Contains("Timer \"29.0", Do("leave RaceStart", "wait 0.98", "show"));
 		Assert.Contains("Mission2Status \"1 /2\"", Do("enter Checkpoint1", "show"));

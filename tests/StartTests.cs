@@ -6,10 +6,12 @@ public class StartTests : GameTest {
 	[Fact]
 	public void LogoScreensFadeAndHandOnToTheMenu () {
 		Start("logo");
-		Assert.Contains("scene: intro", Do("wait 6", "show"));
-		Assert.Contains("scene: loading", Do("wait 6", "show"));
-		Assert.Contains("scene: loading", Do("wait 2.9", "show"));
-		Assert.Contains("scene: menu", Do("wait 1", "show"));
+		Assert.Contains("Image: RGBA(1, 1, 1, 0.51)", Do("wait 0.5", "show Logo"));
+		Assert.Contains("scene: logo", Do("wait 6", "show"));
+		Assert.Contains("Image: RGBA(0.41, 0.41, 0.41, 1)", Do("wait 0.5", "show Intro"));
+		Assert.Contains("scene: loading", Do("wait 7", "show"));
+		Assert.Contains("scene: loading", Do("wait 4.2", "show"));
+		Assert.Contains("scene: menu", Do("wait 0.3", "show"));
 	}
 
 	[Fact]
