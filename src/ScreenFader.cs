@@ -6,8 +6,8 @@ public class ScreenFader : MonoBehaviour {
 	
 	public float fadeSpeed = 1.5f;
 	public float showLogoDelay = 5;
-	private Color32 colorWhite = new Color32(255,255,255,0);
-	private Color32 colorBlack = new Color32(255,255,255,255);
+	private Color32 colorHidden = new Color32(255,255,255,0);
+	private Color32 colorShown = new Color32(255,255,255,255);
 	
 	public string nextLevelName;
 	
@@ -17,7 +17,7 @@ public class ScreenFader : MonoBehaviour {
 	void Awake () {
 		image = GetComponent<Image>();
 		
-		image.color = colorWhite;
+		image.color = colorHidden;
 		Invoke("ShowLogo", showLogoDelay);
 	}
 	
@@ -26,9 +26,9 @@ public class ScreenFader : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (up) image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
+		if (up) image.color = Color32.Lerp(image.color, colorShown, fadeSpeed * Time.deltaTime);
 		else {
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
+			image.color = Color32.Lerp(image.color, colorHidden, fadeSpeed * Time.deltaTime);
 			if (image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty)) {
 				Application.LoadLevel(nextLevelName);
 			}

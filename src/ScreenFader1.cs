@@ -6,10 +6,10 @@ public class ScreenFader1 : MonoBehaviour {
 	
 	public float fadeSpeed = 1.5f;
 	public float showLogoDelay = 5;
-	private Color32 colorWhite1 = new Color32(0,0,0,255);
-	private Color32 colorBlack1 = new Color32(255,255,255,255);
-	private Color32 colorWhite = new Color32(255,255,255,0);
-	private Color32 colorBlack = new Color32(255,255,255,255);
+	private Color32 colorBlack = new Color32(0,0,0,255);
+	private Color32 colorWhite = new Color32(255,255,255,255);
+	private Color32 colorHidden = new Color32(255,255,255,0);
+	private Color32 colorShown = new Color32(255,255,255,255);
 	
 	public string nextLevelName;
 	
@@ -19,7 +19,7 @@ public class ScreenFader1 : MonoBehaviour {
 	void Awake () {
 		image = GetComponent<Image>();
 		
-		image.color = colorWhite1;
+		image.color = colorBlack;
 		Invoke("ShowLogo", showLogoDelay);
 	}
 	
@@ -28,9 +28,9 @@ public class ScreenFader1 : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (up) image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
+		if (up) image.color = Color32.Lerp(image.color, colorShown, fadeSpeed * Time.deltaTime);
 		else {
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
+			image.color = Color32.Lerp(image.color, colorHidden, fadeSpeed * Time.deltaTime);
 			if (image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty)) {
 				Application.LoadLevel(nextLevelName);
 			}
