@@ -85,10 +85,9 @@ public class GUIController : MonoBehaviour {
 	/// lasts longer while the game is paused.
 	/// </summary>
 	private IEnumerator ChangeColor(Color clr) {
-		Color tmpColor = moneyColor;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1.0f);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 
 	public void ShowBrief(Sprite brief, string text) {

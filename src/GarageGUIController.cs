@@ -69,10 +69,9 @@ public class GarageGUIController : MonoBehaviour {
     /// scaled time.
     /// </summary>
     private IEnumerator ChangeColor(Color clr) {
-        Color tmpColor = moneyColor;
         moneyTxt.color = clr;
         yield return new WaitForSeconds(1.0f);
-        moneyTxt.color = tmpColor;
+        moneyTxt.color = moneyColor;
     }
 
     /// <summary>

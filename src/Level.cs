@@ -10,8 +10,7 @@ public class Level : MonoBehaviour {
         if(isLocked) {
             // Unlocks once the level in openingLevelName is saved as complete, e.g. "A" reads the
             // key "AComplete" and needs the value 1.
-            int temp = PlayerPrefs.GetInt(openingLevelName + "Complete", 0);
-            isLocked = (temp == 1) ? false : true;
+            isLocked = PlayerPrefs.GetInt(openingLevelName + "Complete", 0) != 1;
         }
         foreach(Transform t in transform) {
             if(t.gameObject.name == "Lock") {

@@ -10,16 +10,16 @@ public class Mission1 : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		// Done in Awake so the controllers are set before Start writes the counter.
-		GameObject tmp = GameObject.FindGameObjectWithTag("MAIN");
-		gameCtrl = tmp.GetComponent<GameController>();
-		guiCtrl = tmp.GetComponent<GUIController>();
+		GameObject main = GameObject.FindGameObjectWithTag("MAIN");
+		gameCtrl = main.GetComponent<GameController>();
+		guiCtrl = main.GetComponent<GUIController>();
 	}
 	void Start () {
-		int tmpInt = 0;
+		int i = 0;
 		// Each direct child is one item; the total is fixed here.
 		artefacts = new GameObject[transform.childCount];
 		foreach (Transform child in transform) {
-			artefacts[tmpInt++]=child.gameObject;
+			artefacts[i++]=child.gameObject;
 		}
 		guiCtrl.missionStatus[0].text = curArtefact+" /"+artefacts.Length;
 	}

@@ -88,8 +88,7 @@ public class MouseOrbitImproved : MonoBehaviour {
 			
 			Quaternion rotation = Quaternion.Euler(y, x, 0);
 			// The camera sits distance units behind the target along the orbit rotation.
-			Vector3 tempVector = new Vector3(0.0f, 0.0f, -distance);
-			Vector3 position = (rotation * tempVector) + target.position;
+			Vector3 position = (rotation * new Vector3(0.0f, 0.0f, -distance)) + target.position;
 			
 			transform.rotation = rotation;
 			transform.position = position;
