@@ -11,9 +11,9 @@ public class TrafficMove : MonoBehaviour {
 	private Transform player;
 	private Transform myTrans;
 	private float calcDist;
-	private bezierMove sm;
+	private bezierMove mover;
 	private float delay = 1.00f;
-	private float maxRangeX2;
+	private float maxRangeSqr;
 	
 	private bool moving = true;
 	
@@ -23,9 +23,9 @@ public class TrafficMove : MonoBehaviour {
 		
 		myTrans = transform;
 		
-		sm = GetComponent<bezierMove>();
+		mover = GetComponent<bezierMove>();
 		
-		maxRangeX2 = maxRange * maxRange;
+		maxRangeSqr = maxRange * maxRange;
 		
 		carMesh = myTrans.GetChild(0).gameObject;
 		wheels = carMesh.GetComponent<TrafficWheels>();
@@ -44,15 +44,15 @@ public class TrafficMove : MonoBehaviour {
 	private bool braked = false;
 	private void CalcDistance () {
 		
-		if ((player.position - myTrans.position).sqrMagnitude < maxRangeX2) {
+		if ((player.position - myTrans.position).sqrMagnitude < maxRangeSqr) {
 			if (moving && braked) return;
-			sm.Resume();
+			mover.Resume();
 			carMesh.SetActive(true);
 			moving = true;
 		}
 		else {
 			if (!moving) return;
-			sm.Pause(600f);
+			mover.Pause(600f);
 			carMesh.SetActive(false);
 			moving = false;
 		}
@@ -60,17 +60,17 @@ public class TrafficMove : MonoBehaviour {
 	
 	void OnTriggerEnter (Collider other) {
 		if (other.tag == "car") {
-			bezierMove mpm = other.gameObject.GetComponent<bezierMove>();
+			bezierMove otherMover = other.gameObject.GetComponent<bezierMove>();
 			
-			if (mpm != null) {
-				if (!mpm.paused) {
-					float speed = mpm.speed;
-					sm.ChangeSpeed(speed - 0.25f);
-					mpm.ChangeSpeed(speed + 0.25f);
+			if (otherMover != null) {
+				if (!otherMover.paused) {
+					float speed = otherMover.speed;
+					mover.ChangeSpeed(speed - 0.25f);
+					otherMover.ChangeSpeed(speed + 0.25f);
 				}
 				else {
 					braked = true;
-					sm.Pause(600f);
+					mover.Pause(600f);
 					wheels.enabled = false;
 				}
 			}
@@ -78,7 +78,7 @@ public class TrafficMove : MonoBehaviour {
 		else if (other.tag == "Player") {
 			if (!braked) {
 				braked = true;
-				sm.Pause(600f);
+				mover.Pause(600f);
 				wheels.enabled = false;
 			}
 		}
@@ -100,7 +100,7 @@ public class TrafficMove : MonoBehaviour {
 		yield return new WaitForSeconds(1.0f);
 		
 		braked = false;
-		sm.Resume();
+		mover.Resume();
 		wheels.enabled = true;
 	}
 }
