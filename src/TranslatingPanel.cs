@@ -50,11 +50,11 @@ public class TranslatingPanel : MonoBehaviour {
 
         else
         {
-            StartCoroutine("HudRaceSetInactive");
+            StartCoroutine("HideAfterDelay");
         }
     }
 
-    IEnumerator HudRaceSetInactive()
+    IEnumerator HideAfterDelay()
     {
         yield return new WaitForSeconds(delayBeforeHide);
         start = myTrans.localPosition;
