@@ -68,13 +68,13 @@ public class Mission2 : MonoBehaviour
         GameObject car = gameCtrl.GetPlayerCar();
         car.GetComponent<Rigidbody>().velocity = Vector3.zero;
         car.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-        car.transform.position = startPoint.transform.position;
-        car.transform.rotation = startPoint.transform.rotation;
+        car.transform.position = startPoint.position;
+        car.transform.rotation = startPoint.rotation;
     }
 
     void RefreshStatus()
     {
-        guiCtrl.missionStatus[1].text = (curCheckpoint).ToString() + " /" + checkpoints.Count;
+        guiCtrl.missionStatus[1].text = curCheckpoint.ToString() + " /" + checkpoints.Count;
     }
 
     void CheckCubeTriggered(GameObject checkpoint)

@@ -47,7 +47,7 @@ public class ReplaceablePart : MonoBehaviour {
 				
 				installedPart.gameObject.layer = 9;
 				
-				if (installedPart.transform.childCount > 0) {
+				if (installedPart.childCount > 0) {
 					foreach (Transform item in installedPart) {
 						item.gameObject.layer = 9;
 					}
@@ -121,7 +121,7 @@ public class ReplaceablePart : MonoBehaviour {
 				dParts.AddDamagePart(part.GetComponent<MeshFilter>());
 			}
 		
-			if (part.transform.childCount > 0) {
+			if (part.childCount > 0) {
 				foreach (Transform item in part) {
 					if (item.GetComponent<MeshFilter>()) {
 						dParts.AddDamagePart(item.GetComponent<MeshFilter>());
