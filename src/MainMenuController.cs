@@ -27,7 +27,7 @@ public class MainMenuController : MonoBehaviour {
 
     public void OnBtnRate() {
         // Opens the Play Store page for this bundle id. An empty id only writes a log line.
-        if(bundleIdentifier != string.Empty && !bundleIdentifier.Equals(string.Empty)) {
+        if(!bundleIdentifier.Equals(string.Empty)) {
             Application.OpenURL("https://play.google.com/store/apps/details?id=" + bundleIdentifier);
         } else {
             Debug.Log("Google Play Game Link not defined");
@@ -49,7 +49,7 @@ public class MainMenuController : MonoBehaviour {
 
 	public void OnBtnVk() {
 		// An empty link only logs. fbLink below follows the same rule.
-		if(vkLink != string.Empty && !vkLink.Equals(string.Empty)) {
+		if(!vkLink.Equals(string.Empty)) {
             Application.OpenURL(vkLink);
         } else {
             Debug.Log("Social Group Link not defined");
@@ -57,7 +57,7 @@ public class MainMenuController : MonoBehaviour {
 	}
 
 	public void OnBtnFb() {
-		if(fbLink != string.Empty && !fbLink.Equals(string.Empty)) {
+		if(!fbLink.Equals(string.Empty)) {
             Application.OpenURL(fbLink);
         } else {
             Debug.Log("Social Group Link not defined");

@@ -25,7 +25,7 @@ public class ToggleCarDamage : MonoBehaviour {
 	
 	private void LoadSetting () {
 		carDamageInt = PlayerPrefs.GetInt("CarDamage", 0);
-		carDamage = carDamageInt == 1? true : false;
+		carDamage = carDamageInt == 1;
 		
 		toggleCarDamage.GetComponent<Toggle>().isOn = carDamage;
 	}
