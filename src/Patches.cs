@@ -44,13 +44,13 @@ public class Patches : MonoBehaviour {
                     PlayerPrefs.SetInt("SelectedCarIndex", 0);
                 }
             }
-            string tempConfig = null;
+            string installedParts = null;
             if(PlayerPrefs.HasKey("InstalledParts0")) {
-				tempConfig = PlayerPrefs.GetString("InstalledParts0");
+				installedParts = PlayerPrefs.GetString("InstalledParts0");
                 // A parts string shorter than nine characters is replaced with all zeros.
-                if(tempConfig.Length < 9) {
-                    tempConfig = "000000000";
-                    PlayerPrefs.SetString("InstalledParts0", tempConfig);
+                if(installedParts.Length < 9) {
+                    installedParts = "000000000";
+                    PlayerPrefs.SetString("InstalledParts0", installedParts);
                 }
             }
         }
